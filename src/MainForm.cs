@@ -1,0 +1,11 @@
+using System.Net.Sockets;
+using System.Windows.Forms;
+using System.Timers;
+
+namespace com.streamchecker
+{
+    public partial class MainForm : Form
+    {
+
+    }
+}

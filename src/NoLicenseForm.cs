@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace com.streamchecker
+{
+    public partial class NoLicenseForm : Form
+    {
+
+    }
+}
