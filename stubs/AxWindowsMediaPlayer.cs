@@ -26,7 +26,7 @@ namespace AxWMPLib
         private volatile bool stopped;
         private volatile WMPPlayState state = WMPPlayState.wmppsUndefined;
         private string currentStatus = "";
-        private int buffering, bufferingMilliseconds, quality, received, currentRate, averageRate;
+        private int buffering, bufferingMilliseconds, received, currentRate, averageRate;
 
         public event _WMPOCXEvents_EndOfStreamEventHandler EndOfStream;
         public event EventHandler StatusChange;
@@ -57,7 +57,7 @@ namespace AxWMPLib
 
         public string sourceProtocol { get { return url == null ? "" : new Uri(url).Scheme; } }
         public int bufferingCount { get { return buffering; } }
-        public int receptionQuality { get { return quality; } }
+        public int receptionQuality { get { return received > 0 ? 100 : 0; } }
         public int bufferingTime { get { return bufferingMilliseconds; } }
         public int bitRate { get { return currentRate; } }
         public int frameRate { get { return 0; } }
@@ -122,7 +122,6 @@ namespace AxWMPLib
                         {
                             bufferingMilliseconds = (int)now;
                             windowStart = now;
-                            quality = 100;
                             Raise(WMPPlayState.wmppsPlaying, "Playing", delegate { if (StatusChange != null) StatusChange(this, EventArgs.Empty); });
                         }
                         total += count;
