@@ -34,7 +34,7 @@ namespace com.streamchecker
             this.timer = new System.Timers.Timer(Constants.TIMER_SOCKET_CHECK);
             this.timer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimer);
             this.timer.Start();
-            Int16 port = Convert.ToInt16(System.Configuration.ConfigurationSettings.AppSettings.Get(Constants.CONFIG_PORT));
+            Int32 port = Convert.ToInt32(System.Configuration.ConfigurationSettings.AppSettings.Get(Constants.CONFIG_PORT));
             try
             {
                 this.tcpListener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, port);

@@ -179,12 +179,15 @@ namespace com.streamchecker
 
         private void processResult(string otherInformation)
         {
-            if (processing)
+            lock (this)
             {
-                return;
-            }
+                if (processing)
+                {
+                    return;
+                }
 
-            processing = true;
+                processing = true;
+            }
 
             if (this.testTimer != null)
             {

@@ -25,6 +25,7 @@ namespace com.streamchecker
         {
             string url = "";
             int duration = 30;
+            WmpForm frm = null;
             try
             {
                 service.LogService.logDebug("Client request came from " + socket.RemoteEndPoint);
@@ -61,12 +62,13 @@ namespace com.streamchecker
 
                 string parameters = request.Substring(request.IndexOf(Constants.HTTP_REQUEST_PARAM_DELIMETER) + 1);
 
-                string[] parameterArray = parameters.Split(new char[] { '&', '=' });
+                string[] parameterArray = parameters.Split(new char[] { '&' });
                 int maxBufferCount = -1;
-                for (int index = 0; index < parameterArray.Length; index += 2)
+                for (int index = 0; index < parameterArray.Length; index++)
                 {
-                    string key = parameterArray[index];
-                    string value = parameterArray[index + 1];
+                    string[] pair = parameterArray[index].Split(new char[] { '=' }, 2);
+                    string key = pair[0];
+                    string value = pair.Length > 1 ? pair[1] : "";
                     if (key.ToLower().Equals(Constants.REQUEST_PARAMETER_URL))
                     {
                         url = HttpUtility.UrlDecode(value);
@@ -82,7 +84,7 @@ namespace com.streamchecker
                 }
 
                 service.LogService.logDebug("Starting to test [" + url + "] for the duration " + duration + "s.");
-                WmpForm frm = new WmpForm(duration);
+                frm = new WmpForm(duration);
                 frm.Text += url;
                 frm.MaxBufferCount = maxBufferCount;
                 if (System.Configuration.ConfigurationSettings.AppSettings.Get(Constants.CONFIG_MUTE).Equals("Y"))
@@ -120,6 +122,10 @@ namespace com.streamchecker
             }
             finally
             {
+                if (frm != null)
+                {
+                    frm.Dispose();
+                }
                 try
                 {
                     socket.Close();

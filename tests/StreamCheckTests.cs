@@ -58,6 +58,9 @@ public class StreamCheckTests : IDisposable
             System.Configuration.ConfigurationSettings.AppSettings.Get(Constants.CONFIG_LOGFILE)));
         Assert.Contains("RESULT 200 - " + url + " - StartupTime: [", log);
         Assert.Contains("Protocol: [file]", log);
+
+        string valueless = Send("GET " + Constants.SERVLET_NAME + "?verbose&url=" + Uri.EscapeDataString(url) + "&time=5 HTTP/1.1");
+        Assert.StartsWith("HTTP/1.1 200", valueless);
     }
 
     [Fact]
