@@ -16,7 +16,7 @@ namespace com.streamchecker
         private License license;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-        private System.Windows.Forms.ToolStripMenuItem testToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewLogsToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutStreamCheckerToolStripMenuItem;
@@ -71,7 +71,7 @@ namespace com.streamchecker
             }
         }
 
-        private void testToolStripMenuItem_Click(object sender, EventArgs e)
+        private void viewLogsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
@@ -133,7 +133,7 @@ namespace com.streamchecker
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.testToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewLogsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.aboutStreamCheckerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -150,20 +150,20 @@ namespace com.streamchecker
             // contextMenuStrip1
             // 
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.testToolStripMenuItem,
+            this.viewLogsToolStripMenuItem,
             this.toolStripSeparator1,
             this.aboutStreamCheckerToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(191, 76);
             // 
-            // testToolStripMenuItem
+            // viewLogsToolStripMenuItem
             // 
-            this.testToolStripMenuItem.Image = global::com.streamchecker.Properties.Resources.Gif_History;
-            this.testToolStripMenuItem.Name = "testToolStripMenuItem";
-            this.testToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
-            this.testToolStripMenuItem.Text = "View &Logs";
-            this.testToolStripMenuItem.Click += new System.EventHandler(this.testToolStripMenuItem_Click);
+            this.viewLogsToolStripMenuItem.Image = global::com.streamchecker.Properties.Resources.Gif_History;
+            this.viewLogsToolStripMenuItem.Name = "viewLogsToolStripMenuItem";
+            this.viewLogsToolStripMenuItem.Size = new System.Drawing.Size(190, 22);
+            this.viewLogsToolStripMenuItem.Text = "View &Logs";
+            this.viewLogsToolStripMenuItem.Click += new System.EventHandler(this.viewLogsToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
