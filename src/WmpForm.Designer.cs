@@ -152,7 +152,7 @@ namespace com.streamchecker
                 this.testTimer = new System.Timers.Timer(testDuration * 1000);
                 this.testTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTestTimer);
                 this.testTimer.Start();
-                this.statisticsTimer = new System.Timers.Timer(Convert.ToDouble(STATISTICS_SAMPLING_RATE));
+                this.statisticsTimer = new System.Timers.Timer(STATISTICS_SAMPLING_RATE);
                 this.statisticsTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnStatisticsTimer);
                 this.statisticsTimer.AutoReset = true;
                 this.statisticsTimer.Start();
@@ -227,8 +227,7 @@ namespace com.streamchecker
                 " MaximumBandwidthInUse: [{13}];" +
                 " PacketsLost: [{14}];" +
                 " PacketsReceived: [{15}];" +
-                "PacketsRecovered: [{16}]" +
-                "",
+                "PacketsRecovered: [{16}]",
                 Constants.HTTP_RESPONSE_MESSAGE_OK,
                 streamStartupTime,
                 statistics.ReceptionQuality,
@@ -276,7 +275,7 @@ namespace com.streamchecker
 
         private void axWindowsMediaPlayer1_MediaError(object sender, AxWMPLib._WMPOCXEvents_MediaErrorEvent e)
         {
-						processResult("WMP: Media error");
+            processResult("WMP: Media error");
 
         }
 
@@ -290,10 +289,9 @@ namespace com.streamchecker
             {
                 processResult("");
             }
-            else if ((axWindowsMediaPlayer1.playState == WMPLib.WMPPlayState.wmppsPlaying) && streamStartupTime == -1 && (((axWindowsMediaPlayer1.network.bufferingCount >= 1))))
+            else if (axWindowsMediaPlayer1.playState == WMPLib.WMPPlayState.wmppsPlaying && streamStartupTime == -1 && axWindowsMediaPlayer1.network.bufferingCount >= 1)
             {
-                TimeSpan m = DateTime.Now.Subtract(requestStarted);
-                streamStartupTime = m.TotalMilliseconds;
+                streamStartupTime = DateTime.Now.Subtract(requestStarted).TotalMilliseconds;
             }
         }
 
