@@ -42,8 +42,8 @@ namespace com.streamchecker
                     return;
                 }
 
-                int version = requestMessage.IndexOf("HTTP", 1);
-                string request = requestMessage.Substring(0, version - 1);
+                int versionIndex = requestMessage.IndexOf("HTTP", 1);
+                string request = requestMessage.Substring(0, versionIndex - 1);
                 request = request.Substring(4);
 
                 if (!request.StartsWith(Constants.SERVLET_NAME))
@@ -107,8 +107,7 @@ namespace com.streamchecker
                 frm.play(url);
                 frm.ShowDialog();
                 SendResponse(frm.ResultCode, frm.ResultMessage, ref socket);
-                string debugMessage = "[" + socket.RemoteEndPoint + "] - " + frm.ResultCode + " - " + url + " - " + frm.ResultMessage;                
-                service.LogService.logInfo(debugMessage);
+                service.LogService.logInfo("[" + socket.RemoteEndPoint + "] - " + frm.ResultCode + " - " + url + " - " + frm.ResultMessage);
                 do
                 {
                     //wait until the form has finished processing the result
