@@ -112,8 +112,6 @@ namespace com.streamchecker
                 {
                     //wait until the form has finished processing the result
                 } while (!frm.Done);
-                frm.Dispose();
-                frm = null;
             }
             catch (Exception e)
             {
